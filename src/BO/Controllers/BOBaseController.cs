@@ -1,5 +1,4 @@
 using GARVEDOR.Base;
-using GARVEDOR.Base.Extensions;
 using System.Data;
 using System.Linq;
 using System.Web.Mvc;

@@ -1,8 +1,5 @@
-using GARVEDOR.BO.Filters;
-using GARVEDOR.BO.Models;
 using GARVEDOR.Frame;
 using GARVEDOR.Model;
-using NPDao;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -282,7 +279,7 @@ namespace GARVEDOR.BO.Controllers
                 }
                 string[] colName = { "결제번호", "신청자이름", "ID", "주민번호", "핸드폰", "회사명", "상품유형", "환급여부", "상품명", "결제금액", "결제방법", "입금금액", "환불금액", "신청일", "신청일시", "입금일", "결제상태", "환급은행명", "환급계좌번호", "환급예금주", "교육장소", "강좌교육시작일", "강좌교육종료일", "신청교육장소", "교육종료일", "기술인분류", "교육구분", "직무분야", "등급", "목적", "수료여부" };
 
-                string[] colStr = { "payno", "username", "userid", " userpno", "mobile", "asname", "cshapename", "isrebatename", "itemname", "payamt", "pptypename", "payamt", "refundamt", "cdtymd", "cdtymdhms", "payymd", "pstatusname2", "rbank", "rbankaccnum", "tbankuser", "studyplacename", "sdateymd", "edateymd", "cmistudyplacename", "cmiestartymd", "tmname", "edukind", "tjname", "tgname", "tename","completename" };
+                string[] colStr = { "payno", "username", "userid", "userpno", "mobile", "asname", "cshapename", "isrebatename", "itemname", "payamt", "pptypename", "payamt", "refundamt", "cdtymd", "cdtymdhms", "payymd", "pstatusname2", "rbank", "rbankaccnum", "tbankuser", "studyplacename", "sdateymd", "edateymd", "cmistudyplacename", "cmiestartymd", "tmname", "edukind", "tjname", "tgname", "tename","completename" };
 
                 return this.ExportExcel(colName, colStr, vm.PayItems, "ProductSales_" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day, excellog: vm.excellog);
             }

@@ -1,10 +1,6 @@
 using Microsoft.CSharp.RuntimeBinder;
-using GARVEDOR.Biz.Extensions;
 using GARVEDOR.Frame;
 using GARVEDOR.Model;
-using GARVEDOR.Utility;
-using GARVEDOR.Utility.Extensions;
-using GARVEDOR.Utility.Statics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +11,7 @@ using System.Web.Mvc;
 
 namespace GARVEDOR.BO.Controllers
 {
-	public class croomController : BOBaseController
+	public partial class croomController : BOBaseController
 	{
 		public ActionResult lectreg(VMCM vm)
 		{

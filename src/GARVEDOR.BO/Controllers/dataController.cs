@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using GARVEDOR.Frame;
-using GARVEDOR.Interface;
 using GARVEDOR.Model;
 using System;
 using System.Collections.Generic;

@@ -5,9 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using GARVEDOR.Dao;
 using GARVEDOR.Frame;
-using GARVEDOR.Utility;
 using GARVEDOR.Model;
-using Popbill;
 using System.Collections;
 namespace GARVEDOR.BO.Controllers
 {

@@ -10,7 +10,6 @@ using GARVEDOR.Base;
 using GARVEDOR.Frame;
 using GARVEDOR.Model;
 using System.Web.UI;
-using Popbill;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 
@@ -247,7 +246,7 @@ namespace GARVEDOR.BO.Controllers
                             param1.Add("dcount", "=" + dcount);
                             if (vm.addstringval3 == "3")
                             {
-                                param1["dcount"] = "&gt;2";
+                                param1["dcount"] = ">2";
                             }
                         }
 

@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using NP.Frame;
-using TCL.Frame;
-using NP.Model;
-using NP.Base;
-using NP.Dao;
+using GARVEDOR.Frame;
+using GARVEDOR.Model;
+using GARVEDOR.Base;
+using GARVEDOR.Dao;
 using System.Data;
 
 namespace GARVEDOR.BO.Controllers

@@ -11,7 +11,7 @@ using System.Web.UI.HtmlControls;
 
 namespace GARVEDOR.BO.Controllers
 {
-    public class croomController : BOBaseController
+    public partial class croomController : BOBaseController
     {
         /// <summary>
         /// 과정 스텐바이
