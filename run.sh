@@ -32,9 +32,9 @@ start() {
   sed "s#@PORT@#$PORT#; s#@FCGI@#$FCGI#; s#@ROOT@#$ROOT/src/GARVEDOR.BO#; s#@RUN@#$RUN#g" nginx.conf > "$RUN/nginx.conf"
   fastcgi-mono-server4 /applications=/:"$ROOT/src/GARVEDOR.BO" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fcgi.log" 2>&1 &
   echo $! > "$RUN/fcgi.pid"
-  nginx -c "$RUN/nginx.conf" &
+  nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 &
   echo $! > "$RUN/nginx.pid"
-  for i in $(seq 60); do curl -s -o /dev/null "http://127.0.0.1:$PORT/account/login" && return; sleep 2; done
+  for i in $(seq 60); do curl -sf -o /dev/null "http://127.0.0.1:$PORT/account/login" && return; sleep 2; done
   echo "site did not start"; exit 1
 }
 
