@@ -14,7 +14,7 @@ namespace GARVEDOR.Dao
 {
     /// <summary>
     /// App_Data/sql/*.xml 의 statement 를 실행한다. #name# 는 파라미터, $name$ 는 SQL 문자열,
-    /// isNotEmpty/isEmpty 는 값이 있을 때/없을 때만 남는다. pagenum, pagerowsize 가 있으면 limit 를 붙인다.
+    /// isNotEmpty/isEmpty 는 값이 있을 때/없을 때만 남는다. include refid 는 다른 statement 를 끼워 넣는다. pagenum, pagerowsize 가 있으면 limit 를 붙인다.
     /// </summary>
     public class SqlMapper
     {
@@ -60,6 +60,7 @@ namespace GARVEDOR.Dao
             {
                 var x = n as XElement;
                 if (x == null) { sb.Append(n is XText ? ((XText)n).Value : ""); continue; }
+                if (x.Name == "include") { Render(Statement((string)x.Attribute("refid")), param, sb); continue; }
                 bool has = Has(param, (string)x.Attribute("property"));
                 if (x.Name == "isNotEmpty" ? has : !has) Render(x, param, sb);
             }
