@@ -23,6 +23,7 @@ namespace GARVEDOR.Model
         public long outfee { get; set; }
         public int status { get; set; }
         public int lcount { get; set; }
+        public int lectcount { get; set; }
         public string text { get; set; }
     }
 
@@ -225,6 +226,9 @@ namespace GARVEDOR.Model
         public int certgrade { get; set; }
         public string certno { get; set; }
         public DateTime? certdate { get; set; }
+        public string certname { get; set; }
+        public string certgradename { get; set; }
+        public string ispassname { get; set; }
     }
 
     public class ExamUserRenew : BaseModel
