@@ -11,6 +11,8 @@ namespace GARVEDOR.Model
         public int disptype { get; set; }
         public int isdefault { get; set; }
         public int? asno { get; set; }
+        public string asname { get; set; }
+        public string posname { get; set; }
         public int isuse { get; set; }
         public int isuseopening { get; set; }
         public DateTime cdt { get; set; }
@@ -34,6 +36,7 @@ namespace GARVEDOR.Model
         public long? opno { get; set; }
         public string opname { get; set; }
         public int? asno { get; set; }
+        public string asname { get; set; }
         public long? cmno { get; set; }
         public string cname { get; set; }
         public string title { get; set; }
@@ -71,6 +74,7 @@ namespace GARVEDOR.Model
         public string content { get; set; }
         public int isread { get; set; }
         public DateTime? readdt { get; set; }
+        public int rcvcount { get; set; }
         public long? fgno { get; set; }
         public DateTime cdt { get; set; }
     }
