@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
-using System.Net;
+using System.Security;
 using System.Text;
 using System.Web.Mvc;
 using GARVEDOR.Dao;
@@ -76,13 +76,13 @@ namespace GARVEDOR.Base
         {
             var text = (textcolumns ?? "").Split(',');
             var sb = new StringBuilder("<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\"></head><body><table border=\"1\">");
-            if (caption != null) sb.Append("<caption>" + WebUtility.HtmlEncode(caption) + "</caption>");
-            sb.Append("<tr>" + string.Concat(headers.Select(h => "<th>" + WebUtility.HtmlEncode(h) + "</th>")) + "</tr>");
+            if (caption != null) sb.Append("<caption>" + SecurityElement.Escape(caption) + "</caption>");
+            sb.Append("<tr>" + string.Concat(headers.Select(h => "<th>" + SecurityElement.Escape(h) + "</th>")) + "</tr>");
             foreach (var row in rows ?? new List<T>())
             {
                 sb.Append("<tr>");
                 for (int i = 0; i < columns.Length; i++)
-                    sb.Append((text.Contains(i.ToString()) ? "<td style=\"mso-number-format:'\\@'\">" : "<td>") + WebUtility.HtmlEncode(Table.Val(row, columns[i])) + "</td>");
+                    sb.Append((text.Contains(i.ToString()) ? "<td style=\"mso-number-format:'\\@'\">" : "<td>") + SecurityElement.Escape(Table.Val(row, columns[i])) + "</td>");
                 sb.Append("</tr>");
             }
             sb.Append("</table></body></html>");
