@@ -20,6 +20,7 @@ namespace GARVEDOR.Model
         public int? ccposition { get; set; }
         public string ccpositionname { get; set; }
         public int? ccjob { get; set; }
+        public int? bldgcat { get; set; }
         public string ccjobname { get; set; }
         public long? fgnoprofile { get; set; }
         public DateTime cdt { get; set; }
