@@ -19,7 +19,7 @@ namespace GARVEDOR.BO.Tests
             var page = site.Post("/account/login", "userid", "admin", "pwd", "admin1234", "returnurl", "/user/pwchange");
             Assert.Equal("/user/pwchange", site.Last.RequestMessage.RequestUri.AbsolutePath);
             Assert.Contains("href=\"/data/sales\"", page);
-            Assert.DoesNotContain("href=\"/data/sales\"", new Site("TEACHER").Open("/user/pwchange"));
+            Assert.DoesNotContain("href=\"/data/sales\"", new Site("u4prof").Open("/user/pwchange"));
         }
 
         [Fact]
