@@ -2,7 +2,7 @@ insert into assign (asno, asname, issite) values (600, '한빛건설', 1);
 insert into users (userno, userid, username, usertype, asno) values
 (600, 'h9teacher', '구강사', 11, null),
 (601, 'h9site', '한사이트', 81, 600),
-(602, 'h9learn', 1, 600),
+(602, 'h9learn', '나학습', 1, 600),
 (603, 'h9admin', '조운영', 90, null);
 update users u join users a on a.userid = 'admin' set u.pwd = a.pwd where u.userno between 600 and 699;
 insert into term (tmno, tyear, tseq, tmname) values (600, 2030, 1, '2030년 1기');
