@@ -129,6 +129,8 @@ namespace GARVEDOR.Model
         public string addr2 { get; set; }
         public int isdvr { get; set; }
         public int dvrcode { get; set; }
+        public string isdvrname { get; set; }
+        public string dvrcodename { get; set; }
         public string dvrno { get; set; }
         public string payoktimeymd { get; set; }
     }

@@ -1,0 +1,73 @@
+using System.Net;
+using Xunit;
+
+namespace GARVEDOR.BO.Tests
+{
+    public class PayTests
+    {
+        readonly Site s = new Site("admin");
+
+        void Has(string html, params string[] ts) { foreach (var t in ts) Assert.Contains(t, html); }
+
+        string Post(string path, params string[] kv)
+        {
+            var h = s.Post(path, kv);
+            Assert.True(s.Last.IsSuccessStatusCode, h);
+            return WebUtility.HtmlDecode(h);
+        }
+
+        [Fact]
+        public void PayviewShowsPaymentLectureAndCourse()
+        {
+            Has(s.Open("/croom/payview?payno=300"), "김결제", "건설기술인", "건축시공", "서울교육장", "결제시험과정(1반)");
+            Has(s.Open("/croom/payview?isexamready=1&userno=305&payno=300"), "한시험", "건설공정관리사 1급 시험");
+        }
+
+        [Fact]
+        public void RefundScreensShowRefundsAndFiles()
+        {
+            Has(s.Open("/croom/payrefund?payno=303"), "교재 반품");
+            Has(s.Open("/croom/refundview?payno=305&rfdno=302"), "일정 변경", "환불신청서.pdf", "통장사본.jpg");
+            Has(s.Open("/croom/refundprint?payno=305&rfdno=302"), "일정 변경");
+        }
+
+        [Fact]
+        public void TaxListsThisMonthAndExports()
+        {
+            Has(s.Open("/croom/tax"), "발행완료");
+            Has(Post("/croom/tax", "isexceldown", "1", "excellog.reason", "t"), "tax300@ex.kr", "<td>영수</td>");
+        }
+
+        [Fact]
+        public void PayShowsRefundRequestsByDefault()
+        {
+            var h = s.Open("/croom/pay");
+            Assert.Contains("정요청", h);
+            Assert.DoesNotContain("김결제", h);
+        }
+
+        [Theory]
+        [InlineData("stringval3", "1", "김결제", "박부분")]
+        [InlineData("stringval4", "1", "정요청", "이입금")]
+        [InlineData("stringval5", "1", "박부분", "최전액")]
+        [InlineData("stringval5", "2", "최전액", "박부분")]
+        public void PayStateCheckboxKeepsItsPayments(string key, string val, string yes, string no)
+        {
+            var h = Post("/croom/pay", key, val, "stringval10", "3000000001");
+            Assert.Contains(yes, h);
+            Assert.DoesNotContain(no, h);
+        }
+
+        [Fact]
+        public void PayExcelCarriesStudyPlaceNames()
+        {
+            Has(Post("/croom/pay", "stringval3", "1", "isexceldown", "1", "excellog.reason", "t"), "<td>서울교육장</td><td>", "<td>부산교육장</td>");
+        }
+
+        [Fact]
+        public void DeliveriesListsTodaysTextbooks()
+        {
+            Has(s.Open("/croom/deliveries"), "오수령", "CJ대한통운");
+        }
+    }
+}
