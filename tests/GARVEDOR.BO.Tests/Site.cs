@@ -12,6 +12,7 @@ namespace GARVEDOR.BO.Tests
         public static readonly string Url = Environment.GetEnvironmentVariable("GARVEDOR_URL") ?? "http://127.0.0.1:8080";
         readonly HttpClient client;
         public HttpResponseMessage Last;
+        public HttpClient Client { get { return client; } }
 
         public Site(string userid = null)
         {

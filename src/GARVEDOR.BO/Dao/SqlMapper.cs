@@ -79,7 +79,7 @@ namespace GARVEDOR.Dao
                 cmd.Parameters.AddWithValue(pn, Value(param, m.Groups[1].Value) ?? DBNull.Value);
                 return pn;
             });
-            if (Has(param, "pagenum") && Has(param, "pagerowsize"))
+            if (param is Hashtable && Has(param, "pagenum") && Has(param, "pagerowsize"))
             {
                 long size = Convert.ToInt64(Value(param, "pagerowsize"));
                 sql += " limit " + ((Convert.ToInt64(Value(param, "pagenum")) - 1) * size) + "," + size;

@@ -50,6 +50,9 @@ namespace GARVEDOR.Model
         public int cshape { get; set; }
         public decimal attrate { get; set; }
         public decimal passpoint { get; set; }
+        public int? ex0rate { get; set; }
+        public int? ex1rate { get; set; }
+        public int? sd0rate { get; set; }
     }
 
     public class CMInning : BaseModel
