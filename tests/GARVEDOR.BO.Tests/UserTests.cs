@@ -11,7 +11,7 @@ namespace GARVEDOR.BO.Tests
         public void AccountListsByKindAndMobile()
         {
             var s = new Site("admin");
-            Has(s.Open("/user/users"), "u4learn2", "010-1234-5678");
+            Has(s.Open("/user/users?pagerowcount=100"), "u4learn2", "010-1234-5678");
             var h = s.Open("/user/users?stringval4=mobile&stringval5=01012345678");
             Has(h, "u4learn");
             Assert.DoesNotContain("u4learn2", h);
