@@ -17,7 +17,7 @@ namespace GARVEDOR.BO.Tests
             const string q = "/data/accesses?tabidx=";
             Assert.Matches(@"<td>\d+월</td>", s.Open(q + 0));
             Assert.Contains("admin|시스템관리자|성공", Row(s.Open(q + "1&stringval3=admin"), "admin"));
-            Assert.Contains("/croom/lectcms", s.Open(q + 2));
+            Assert.Contains("/cc/homer?longval=508", s.Open(q + 2));
             Assert.Contains("사용자목록", s.Open(q + 3));
             var a = s.Open(q + "3&stringval4=h8site");
             Assert.True(a.Contains("회사정보조회") && !a.Contains("시스템관리자"));
@@ -32,7 +32,7 @@ namespace GARVEDOR.BO.Tests
             var c = n("매출"); var r = n("환불"); var t = n("합계");
             Assert.All(Enumerable.Range(0, 12), i => Assert.Equal(c[i] + r[i], t[i]));
             h = s.Open("/data/sales?tabidx=1&stringval2=500");
-            Assert.EndsWith("(2반)|600,000원(2건)|300,000원(1건)|300,000원", Row(h, "공정관리실무(2반)"));
+            Assert.EndsWith("|600,000원(2건)|300,000원(1건)|300,000원", Row(h, "원가관리실무(2반)"));
             Assert.Contains("300000", s.Get("/data/sales?isexceldown=1&excelname=x"));
         }
 
@@ -40,12 +40,12 @@ namespace GARVEDOR.BO.Tests
         public void Learns()
         {
             const string q = "/data/learns?stringval2=500&tabidx=";
-            Assert.EndsWith("|2|1|1|1|0|1|1|1|0|1|0|1|1|1|0", Row(s.Open(q + 7), "공정관리실무(1반)"));
-            Assert.EndsWith("|1|1|0|1|1|0|0|0|0|1|1|0|0|0|0", Row(s.Open(q + 6), "공정관리실무(2반)"));
-            Assert.EndsWith("|2|1|1|1|1|0|1|0|1|1", Row(s.Open(q + 1), "공정관리실무(1반)"));
-            Assert.EndsWith("|3|2|1|1|0|0|1|0|0|0|1|1", Row(s.Open(q + 2), "건설관리"));
-            Assert.EndsWith("|3|2|1|1|0|0|1|0|0|0|0|0|0|0|1|1", Row(s.Open(q + 3), "건설관리"));
-            Assert.Contains("다솜산업|정회원|분류없음|비환급|박다솜", Row(s.Open(q + 4), "다솜산업"));
+            Assert.EndsWith("|2|1|1|1|0|1|1|1|0|1|0|1|1|1|0", Row(s.Open(q + 7), "원가관리실무(1반)"));
+            Assert.EndsWith("|1|1|0|1|1|0|0|0|0|1|1|0|0|0|0", Row(s.Open(q + 6), "원가관리실무(2반)"));
+            Assert.EndsWith("|2|1|1|1|1|0|1|0|1|1", Row(s.Open(q + 1), "원가관리실무(1반)"));
+            Assert.EndsWith("|3|2|1|1|0|0|1|0|0|0|1|1", Row(s.Open(q + 2), "건설경영"));
+            Assert.EndsWith("|3|2|1|1|0|0|1|0|0|0|0|0|0|0|1|1", Row(s.Open(q + 3), "건설경영"));
+            Assert.Contains("솔빛산업|정회원|분류없음|비환급|남솔빛", Row(s.Open(q + 4), "솔빛산업"));
             Assert.Contains("h8narae", s.Get(q + "4&isexceldown=1&excelname=x"));
         }
 
@@ -53,9 +53,9 @@ namespace GARVEDOR.BO.Tests
         public void LearnassignsOfSiteAdmin()
         {
             var h = s.Open("/data/learnassigns?stringval4=500&stringval5=500");
-            Assert.True(h.Contains("나래엔지니어링") && h.Contains("(2반)</option>"));
+            Assert.True(h.Contains("바다엔지니어링") && h.Contains("(2반)</option>"));
             h = new Site("h8site").Open("/data/learnassigns");
-            Assert.True(h.Contains("김가온(h8gaon)") && !h.Contains("나래엔지니어링") && !h.Contains("다솜산업"));
+            Assert.True(h.Contains("오하늘(h8gaon)") && !h.Contains("바다엔지니어링") && !h.Contains("솔빛산업"));
             Assert.Contains("h8dasom", s.Get("/data/learnassigns?isexceldown=1&excelname=x&excellog.reason=t"));
         }
 

@@ -1,17 +1,17 @@
 set @y = year(now());
 insert into term (tmno, tyear, tseq, tmname) values (500, @y, 1, '통계1기');
-insert into cg (cgno, pcgno, cgname) values (500, null, '건설관리'), (501, 500, '공정관리');
+insert into cg (cgno, pcgno, cgname) values (500, null, '건설경영'), (501, 500, '원가관리');
 insert into cm (cmno, pcmno, tmno, cgno, cname, classno, cshape, ismaster, sdate, edate, infee, outfee, studytime, studyplace) values
-(500, null, 500, 501, '공정관리실무', 0, 0, 1, null, null, 0, 0, 0, null), (501, 500, 500, 501, '공정관리실무', 1, 1, 0, makedate(@y, 60), makedate(@y, 62), 300000, 400000, 16, 1),
-(502, 500, 500, 501, '공정관리실무', 2, 2, 0, makedate(@y, 90), makedate(@y, 92), 300000, 400000, 16, 2);
-insert into assign (asno, asname, asctg, isjoin) values (500, '가온건설', 1, 1), (501, '나래엔지니어링', 3, 0), (502, '다솜산업', null, 1);
+(500, null, 500, 501, '원가관리실무', 0, 0, 1, null, null, 0, 0, 0, null), (501, 500, 500, 501, '원가관리실무', 1, 1, 0, makedate(@y, 60), makedate(@y, 62), 300000, 400000, 16, 1),
+(502, 500, 500, 501, '원가관리실무', 2, 2, 0, makedate(@y, 90), makedate(@y, 92), 300000, 400000, 16, 2);
+insert into assign (asno, asname, asctg, isjoin) values (500, '하늘건설', 1, 1), (501, '바다엔지니어링', 3, 0), (502, '솔빛산업', null, 1);
 insert into users (userno, userid, username, usertype, asno, depart, ccposition, mobile, email) values
-(500, 'h8gaon', '김가온', 1, 500, '공무팀', 1, '010-5000-0001', 'ga@ex.kr'), (501, 'h8narae', '이나래', 1, 501, '설계팀', 3, '010-5000-0002', 'na@ex.kr'),
-(502, 'h8dasom', '박다솜', 1, 502, '현장팀', 8, '010-5000-0003', 'da@ex.kr'), (503, 'h8prof1', '최강사', 11, null, null, null, null, null),
+(500, 'h8gaon', '오하늘', 1, 500, '공무팀', 1, '010-5000-0001', 'ga@ex.kr'), (501, 'h8narae', '유바다', 1, 501, '설계팀', 3, '010-5000-0002', 'na@ex.kr'),
+(502, 'h8dasom', '남솔빛', 1, 502, '현장팀', 8, '010-5000-0003', 'da@ex.kr'), (503, 'h8prof1', '최강사', 11, null, null, null, null, null),
 (504, 'h8site', '정사이트', 81, 500, null, null, null, null), (505, 'h8prof2', '한교수', 11, null, null, null, null, null);
 update users set pwd = 'ac9689e2272427085e35b9d3e3e8bed88cb3434828b43b86fc0596cad4c6e270' where userno = 504;
 insert into cmpr (cmno, userno, ismaster) values (501, 503, 1), (501, 505, 0);
-insert into cmcalc values (501, 100000, 200000, 30000, 20000, 10000, 50000, 5000, 40, '박담당');
+insert into cmcalc values (501, 100000, 200000, 30000, 20000, 10000, 50000, 5000, 40, '문담당');
 insert into lect (lectno, cmno, userno, asno, payno, status, iscomplete, attrate, isrebate, isdorm) values
 (500, 501, 500, 500, 500, 1, 1, 95, 1, 0), (501, 501, 501, 501, 501, 1, 0, 40, 0, 1), (502, 502, 502, 502, 502, 1, 1, 90, 0, 1), (503, 502, 500, 500, 503, 8, 0, 0, 0, 0);
 insert into pay (payno, userno, asno, payamt, pstatus, payoktime) values
@@ -19,6 +19,6 @@ insert into pay (payno, userno, asno, payamt, pstatus, payoktime) values
 insert into payitem (piino, payno, itemno, amt) values
 (500, 500, 501, 300000), (501, 501, 501, 400000), (502, 502, 502, 300000), (503, 503, 502, 300000);
 insert into payrfd (rfdno, payno, piino, rstatus, refundamt, cdt) values (500, 503, 503, 1, 300000, makedate(@y, 95));
-insert into pagelog (plno, userno, purl) values (500, 500, '/croom/lectcms');
+insert into pagelog (plno, userno, purl) values (500, 500, '/cc/homer?longval=508');
 insert into authlog (alno, userno, authdata, uno) values (500, 504, '권한부여', 1);
 insert into actlog (alno, logtype, logdata, userno, uno) values (500, 20, '회사정보조회', 500, 504);
