@@ -7,7 +7,6 @@ namespace GARVEDOR.BO.Tests
     {
         readonly Site s = new Site("admin");
 
-        void Has(string html, params string[] ts) { foreach (var t in ts) Assert.Contains(t, html); }
 
         string Post(string path, params string[] kv)
         {
@@ -19,23 +18,23 @@ namespace GARVEDOR.BO.Tests
         [Fact]
         public void PayviewShowsPaymentLectureAndCourse()
         {
-            Has(s.Open("/croom/payview?payno=300"), "김결제", "건설기술인", "건축시공", "서울교육장", "결제시험과정(1반)");
-            Has(s.Open("/croom/payview?isexamready=1&userno=305&payno=300"), "한시험", "건설공정관리사 1급 시험");
+            Site.Has(s.Open("/croom/payview?payno=300"), "김결제", "건설기술인", "건축시공", "서울교육장", "결제시험과정(1반)");
+            Site.Has(s.Open("/croom/payview?isexamready=1&userno=305&payno=300"), "한시험", "건설공정관리사 1급 시험");
         }
 
         [Fact]
         public void RefundScreensShowRefundsAndFiles()
         {
-            Has(s.Open("/croom/payrefund?payno=303"), "교재 반품");
-            Has(s.Open("/croom/refundview?payno=305&rfdno=302"), "일정 변경", "환불신청서.pdf", "통장사본.jpg");
-            Has(s.Open("/croom/refundprint?payno=305&rfdno=302"), "일정 변경");
+            Site.Has(s.Open("/croom/payrefund?payno=303"), "교재 반품");
+            Site.Has(s.Open("/croom/refundview?payno=305&rfdno=302"), "일정 변경", "환불신청서.pdf", "통장사본.jpg");
+            Site.Has(s.Open("/croom/refundprint?payno=305&rfdno=302"), "일정 변경");
         }
 
         [Fact]
         public void TaxListsThisMonthAndExports()
         {
-            Has(s.Open("/croom/tax"), "발행완료");
-            Has(Post("/croom/tax", "isexceldown", "1", "excellog.reason", "t"), "tax300@ex.kr", "<td>영수</td>");
+            Site.Has(s.Open("/croom/tax"), "발행완료");
+            Site.Has(Post("/croom/tax", "isexceldown", "1", "excellog.reason", "t"), "tax300@ex.kr", "<td>영수</td>");
         }
 
         [Fact]
@@ -61,13 +60,13 @@ namespace GARVEDOR.BO.Tests
         [Fact]
         public void PayExcelCarriesStudyPlaceNames()
         {
-            Has(Post("/croom/pay", "stringval3", "1", "isexceldown", "1", "excellog.reason", "t"), "<td>서울교육장</td><td>", "<td>부산교육장</td>");
+            Site.Has(Post("/croom/pay", "stringval3", "1", "isexceldown", "1", "excellog.reason", "t"), "<td>서울교육장</td><td>", "<td>부산교육장</td>");
         }
 
         [Fact]
         public void DeliveriesListsTodaysTextbooks()
         {
-            Has(s.Open("/croom/deliveries"), "오수령", "CJ대한통운");
+            Site.Has(s.Open("/croom/deliveries"), "오수령", "CJ대한통운");
         }
     }
 }

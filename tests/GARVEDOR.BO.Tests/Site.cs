@@ -34,6 +34,8 @@ namespace GARVEDOR.BO.Tests
             return Last.Content.ReadAsStringAsync().Result;
         }
 
+        public static void Has(string html, params string[] ts) { foreach (var t in ts) Assert.Contains(t, html); }
+
         /// <summary>화면이 오류 없이 열렸는지 확인하고 본문을 돌려준다.</summary>
         public string Open(string path)
         {

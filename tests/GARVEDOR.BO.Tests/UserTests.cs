@@ -5,21 +5,20 @@ namespace GARVEDOR.BO.Tests
 {
     public class UserTests
     {
-        static void Has(string h, params string[] ts) { foreach (var t in ts) Assert.Contains(t, h); }
 
         [Fact]
         public void AccountListsByKindAndMobile()
         {
             var s = new Site("admin");
-            Has(s.Open("/user/users?pagerowcount=100"), "u4learn2", "010-1234-5678");
+            Site.Has(s.Open("/user/users?pagerowcount=100"), "u4learn2", "010-1234-5678");
             var h = s.Open("/user/users?stringval4=mobile&stringval5=01012345678");
-            Has(h, "u4learn");
+            Site.Has(h, "u4learn");
             Assert.DoesNotContain("u4learn2", h);
-            Has(s.Open("/user/professors"), "u4prof");
+            Site.Has(s.Open("/user/professors"), "u4prof");
             h = s.Open("/user/admins");
-            Has(h, "u4admin", "u4site");
+            Site.Has(h, "u4admin", "u4site");
             Assert.DoesNotContain("u4learn", h);
-            Has(s.Open("/user/LeaveHistory?LeaveStatus=2"), "이직으로 탈퇴");
+            Site.Has(s.Open("/user/LeaveHistory?LeaveStatus=2"), "이직으로 탈퇴");
             Assert.DoesNotContain("이직으로 탈퇴", s.Open("/user/LeaveHistory?LeaveStatus=1"));
         }
 
@@ -28,10 +27,10 @@ namespace GARVEDOR.BO.Tests
         {
             var s = new Site("u4site");
             var h = s.Open("/user/users");
-            Has(h, "u4learn");
+            Site.Has(h, "u4learn");
             Assert.DoesNotContain("u4learn2", h);
             h = s.Open("/user/asv");
-            Has(h, "가온건설");
+            Site.Has(h, "가온건설");
             Assert.DoesNotContain("누리", h);
         }
 
@@ -39,41 +38,41 @@ namespace GARVEDOR.BO.Tests
         public void AccountForms()
         {
             var s = new Site("admin");
-            Has(s.Open("/user/userreg?viewname=user&intval=100"), "건설공정관리 실무", "승급교육 일정 상담");
+            Site.Has(s.Open("/user/userreg?viewname=user&intval=100"), "건설공정관리 실무", "승급교육 일정 상담");
             var h = s.Open("/user/professorreg?viewname=professor&intval=102");
-            Has(h, "건설공정관리 실무", "교수사진.jpg", "대표이사");
+            Site.Has(h, "건설공정관리 실무", "교수사진.jpg", "대표이사");
             Assert.DoesNotContain("계약직", h);
-            Has(s.Open("/user/adminreg?viewname=admin&intval=104"), "문관리", "/user/assigns");
-            Has(s.Open("/user/urprint?intval=102"), "정교수", "건설공정관리 실무");
+            Site.Has(s.Open("/user/adminreg?viewname=admin&intval=104"), "문관리", "/user/assigns");
+            Site.Has(s.Open("/user/urprint?intval=102"), "정교수", "건설공정관리 실무");
             s.Open("/user/userreg?viewname=user");
-            Has(s.Open("/user/editinfo"), "시스템관리자");
-            Has(s.Open("/user/pwchange"), "admin");
-            Has(new Site("u4prof").Open("/user/editinfo"), "대표이사");
+            Site.Has(s.Open("/user/editinfo"), "시스템관리자");
+            Site.Has(s.Open("/user/pwchange"), "admin");
+            Site.Has(new Site("u4prof").Open("/user/editinfo"), "대표이사");
         }
 
         [Fact]
         public void CompaniesAndBothExcels()
         {
             var s = new Site("admin");
-            Has(s.Open("/user/assigns"), "가온건설", "누리엔지니어링");
+            Site.Has(s.Open("/user/assigns"), "가온건설", "누리엔지니어링");
             var h = s.Post("/user/assigns", "stringval21", "0");
-            Has(h, "누리엔지니어링");
+            Site.Has(h, "누리엔지니어링");
             Assert.DoesNotContain("가온건설", h);
-            Has(WebUtility.HtmlDecode(s.Get("/user/assigns?isexceldown=1&excelname=Assign_x")),
+            Site.Has(WebUtility.HtmlDecode(s.Get("/user/assigns?isexceldown=1&excelname=Assign_x")),
                 "회원사코드", "올해납부금액", "가온건설", "누리엔지니어링", "<td>101</td>", "<td>102</td>", "123-45-67890", "234-56-78901");
-            Has(WebUtility.HtmlDecode(s.Get("/user/assigns?isexceldown=1&excelname=contacts")), "담당자주소", "박담당", "최담당", "교육담당");
+            Site.Has(WebUtility.HtmlDecode(s.Get("/user/assigns?isexceldown=1&excelname=contacts")), "담당자주소", "박담당", "최담당", "교육담당");
         }
 
         [Fact]
         public void CompanyScreens()
         {
             var s = new Site("admin");
-            Has(s.Open("/user/asr?intval=100"), "value=\"가온건설\"", "사업자등록증.pdf");
-            Has(s.Open("/user/asr"), "name=\"ascode\"");
-            Has(s.Open("/user/asv?intval=100"), "박담당", "통장사본.pdf");
-            Has(s.Open("/user/asp?intval=100"), "110111-1234567");
-            Has(s.Open("/user/asfee?intval=100"), "작년 회비");
-            Has(s.Open("/user/assite?intval=100"), "가온로고.png");
+            Site.Has(s.Open("/user/asr?intval=100"), "value=\"가온건설\"", "사업자등록증.pdf");
+            Site.Has(s.Open("/user/asr"), "name=\"ascode\"");
+            Site.Has(s.Open("/user/asv?intval=100"), "박담당", "통장사본.pdf");
+            Site.Has(s.Open("/user/asp?intval=100"), "110111-1234567");
+            Site.Has(s.Open("/user/asfee?intval=100"), "작년 회비");
+            Site.Has(s.Open("/user/assite?intval=100"), "가온로고.png");
         }
 
         [Fact]
