@@ -28,6 +28,9 @@ namespace GARVEDOR.BO.Tests
             string P(string t, string d = "") => s.Post("/croom/grade", "intval", "400", "tabidx", t, "addstringval3", d);
             Site.Has(s.Open("/croom/grades?stringval4=1"), "혼합품질실무");
             Assert.DoesNotContain("혼합품질실무", s.Open("/croom/grades?stringval4=0"));
+            var prof = new Site("u4prof").Open("/croom/grades");
+            Site.Has(prof, "건설공정관리 실무");
+            Assert.DoesNotContain("혼합품질실무", prof);
             Assert.DoesNotContain("h7park", P("0"));
             s.Client.DefaultRequestHeaders.Referrer = new Uri(Site.Url + "/croom/grade");
             Site.Has(P("0"), "제2026-002호", "실습 1차");
