@@ -23,6 +23,8 @@ namespace GARVEDOR.BO.Tests
             Site.Has(s.Open("/cc/exelboard"), "신청자명단H9", "h9admin", "조운영");
             Site.Has(s.Post("/cc/exelboard", "stringval4", "h9admin", "stringval5", "2029-05-01", "stringval6", "2029-05-01"), "신청자명단H9");
             No(s.Post("/cc/exelboard", "stringval5", "2029-05-02"), "신청자명단H9");
+            s.Get("/data/learnassigns?isexceldown=1&excelname=LogH9&excellog.reason=t");
+            Site.Has(s.Open("/cc/exelboard"), "LogH9");
         }
 
         [Fact]
