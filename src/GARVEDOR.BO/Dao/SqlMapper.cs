@@ -21,7 +21,7 @@ namespace GARVEDOR.Dao
         static Dictionary<string, XElement> statements;
         static DateTime loaded;
 
-        static XElement Statement(string id)
+        static Dictionary<string, XElement> Statements()
         {
             string dir = HostingEnvironment.MapPath("~/App_Data/sql");
             var files = Directory.GetFiles(dir, "*.xml");
@@ -34,7 +34,7 @@ namespace GARVEDOR.Dao
                         .ToDictionary(e => (string)e.Attribute("id"));
                     loaded = last;
                 }
-                return statements[id];
+                return statements;
             }
         }
 
@@ -54,22 +54,23 @@ namespace GARVEDOR.Dao
             return v != null && v.ToString() != "";
         }
 
-        static void Render(XElement e, object param, StringBuilder sb)
+        static void Render(Dictionary<string, XElement> all, XElement e, object param, StringBuilder sb)
         {
             foreach (var n in e.Nodes())
             {
                 var x = n as XElement;
                 if (x == null) { sb.Append(n is XText ? ((XText)n).Value : ""); continue; }
-                if (x.Name == "include") { Render(Statement((string)x.Attribute("refid")), param, sb); continue; }
+                if (x.Name == "include") { Render(all, all[(string)x.Attribute("refid")], param, sb); continue; }
                 bool has = Has(param, (string)x.Attribute("property"));
-                if (x.Name == "isNotEmpty" ? has : !has) Render(x, param, sb);
+                if (x.Name == "isNotEmpty" ? has : !has) Render(all, x, param, sb);
             }
         }
 
         MySqlCommand Command(MySqlConnection con, string id, object param)
         {
             var sb = new StringBuilder();
-            Render(Statement(id), param, sb);
+            var all = Statements();
+            Render(all, all[id], param, sb);
             string sql = Regex.Replace(sb.ToString(), @"\$(\w+)\$", m => Convert.ToString(Value(param, m.Groups[1].Value)));
             var cmd = con.CreateCommand();
             int i = 0;
