@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace GARVEDOR.BO.Tests
@@ -13,6 +15,13 @@ namespace GARVEDOR.BO.Tests
             var h = s.Post(path, kv);
             Assert.True(s.Last.IsSuccessStatusCode, h);
             return WebUtility.HtmlDecode(h);
+        }
+
+        string Follow(string html, string payno)
+        {
+            var m = Regex.Match(html, "href=\"([^\"]+)\">" + payno + "<");
+            Assert.True(m.Success, html);
+            return s.Open(m.Groups[1].Value);
         }
 
         [Fact]
@@ -50,10 +59,13 @@ namespace GARVEDOR.BO.Tests
         [InlineData("stringval4", "1", "정요청", "이입금")]
         [InlineData("stringval5", "1", "박부분", "최전액")]
         [InlineData("stringval5", "2", "최전액", "박부분")]
-        public void PayStateCheckboxKeepsItsPayments(string key, string val, string yes, string no)
+        [InlineData("stringval3", "1,21", "김결제,이입금", "최전액")]
+        [InlineData("stringval5", "1,2", "박부분,최전액", "김결제")]
+        public void PayStateCheckboxKeepsItsPayments(string key, string vals, string yes, string no)
         {
-            var h = Post("/croom/pay", key, val, "stringval10", "3000000001");
-            Assert.Contains(yes, h);
+            // 한 묶음에서 여러 칸을 고르면 폼은 같은 이름으로 값을 하나씩 보낸다
+            var h = Post("/croom/pay", vals.Split(',').SelectMany(v => new[] { key, v }).Concat(new[] { "stringval10", "3000000001" }).ToArray());
+            Site.Has(h, yes.Split(','));
             Assert.DoesNotContain(no, h);
         }
 
@@ -67,6 +79,13 @@ namespace GARVEDOR.BO.Tests
         public void DeliveriesListsTodaysTextbooks()
         {
             Site.Has(s.Open("/croom/deliveries"), "오수령", "CJ대한통운");
+        }
+
+        [Fact]
+        public void PayRowsOpenTheirPaymentScreens()
+        {
+            Site.Has(Follow(s.Open("/croom/deliveries"), "307"), "오교재", "공정관리 교재");
+            Site.Has(Follow(Post("/croom/pay", "stringval3", "1", "stringval11", "1"), "306"), "한시험", "건설공정관리사 1급 시험");
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace GARVEDOR.Base
 {
-    /// <summary>목록 화면과 엑셀이 같이 쓰는 표: 제목, 열(속성명), 행, 상세화면 링크("/croom/payview?payno={payno}")</summary>
+    /// <summary>목록 화면과 엑셀이 같이 쓰는 표: 제목, 열(속성명), 행, 상세화면 링크("/croom/payview?payno={payno}", 행마다 다른 주소는 "{viewurl}")</summary>
     public class Table
     {
         public string[] Heads, Cols;
@@ -25,7 +25,7 @@ namespace GARVEDOR.Base
 
         public string Url(object row)
         {
-            return Regex.Replace(Link, @"\{(\w+)\}", m => Uri.EscapeDataString(Val(row, m.Groups[1].Value)));
+            return Regex.Replace(Link, @"\{(\w+)\}", m => m.Index == 0 ? Val(row, m.Groups[1].Value) : Uri.EscapeDataString(Val(row, m.Groups[1].Value)));
         }
     }
 }

@@ -66,6 +66,7 @@ namespace GARVEDOR.Model
         public string tgname { get; set; }
         public string tename { get; set; }
         public string completename { get; set; }
+        public string viewurl { get; set; }
     }
 
     public class PayRfd : BaseModel
@@ -114,6 +115,7 @@ namespace GARVEDOR.Model
         public string taxdateymd { get; set; }
         public string realtaxdateymd { get; set; }
         public string status { get; set; }
+        public string viewurl { get; set; }
     }
 
     public class PayDVR : BaseModel
@@ -133,5 +135,6 @@ namespace GARVEDOR.Model
         public string dvrcodename { get; set; }
         public string dvrno { get; set; }
         public string payoktimeymd { get; set; }
+        public string viewurl { get; set; }
     }
 }
