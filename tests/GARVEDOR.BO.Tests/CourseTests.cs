@@ -58,7 +58,7 @@ namespace GARVEDOR.BO.Tests
         public void EncouragesOnPostOnly()
         {
             Has(s.Open("/croom/encourages"), "출석률", "강합격");
-            Has(s.Post("/croom/encourages", "stringval5", "80"), "강합격|공정관리실무(1반)", "박완료");
+            Has(s.Post("/croom/encourages", "stringval5", "80"), "강합격|공정관리실무(1)<", "박완료");
             Has(s.Open("/croom/encourageset"), "강합격|공정관리실무");
         }
 

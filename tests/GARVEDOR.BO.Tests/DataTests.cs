@@ -21,7 +21,9 @@ namespace GARVEDOR.BO.Tests
             Assert.Contains("사용자목록", s.Open(q + 3));
             var a = s.Open(q + "3&stringval4=h8site");
             Assert.True(a.Contains("회사정보조회") && !a.Contains("시스템관리자"));
-            Assert.Contains("권한부여", s.Open(q + 4));
+            var p1 = s.Open(q + 4);
+            Assert.True(p1.Contains("name=\"pagenum\"") && !p1.Contains("권한부여"));
+            Assert.Contains("권한부여", s.Open(q + "4&pagenum=2"));
         }
 
         [Fact]

@@ -13,6 +13,7 @@ namespace GARVEDOR.BO.Tests
             Assert.DoesNotContain("h7park", s.Open("/croom/gradeall"));
             Site.Has(s.Open("/croom/gradeall?searchGo=1"), ">2026-001<");
             Site.Has(s.Open("/croom/gradeall?searchGo=1&tabidx=2"), "진행평가<");
+            Site.Has(s.Open("/croom/gradeall?searchGo=1&stringval3=" + Uri.EscapeDataString("혼합품질실무1반")), "h7park");
             Site.Has(s.Open("/croom/gradeall?isexceldown=1&excellog.reason=t"), "'\\@'\">h7park", ">2026-001<", "tax@t.kr");
             Site.Has(s.Open("/croom/gradeall?isexceldown=1&tabidx=3"), "50분", "관리자입력");
             Site.Has(s.Open("/croom/gradeall?isexceldown=1&tabidx=4"), "10.0.0.1", "12.0%");
@@ -47,7 +48,7 @@ namespace GARVEDOR.BO.Tests
         {
             var s = new Site("admin");
             var h = s.Open("/croom/atts?longval=400");
-            Site.Has(h, "교육장 안내");
+            Site.Has(h, "교육장 안내", "교육장약도.pdf");
             Assert.DoesNotContain("일정표", h);
             Site.Has(s.Open("/croom/attscds?stringval=2026-03-16"), "09:05");
             Site.Has(s.Open("/croom/attscds?isexceldown=1"), ">혼합교<", "시험·검사");

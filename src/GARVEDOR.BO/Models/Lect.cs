@@ -109,6 +109,7 @@ namespace GARVEDOR.Model
         public int inning { get; set; }
         public string title { get; set; }
         public long? fgno { get; set; }
+        public string orgnames { get; set; }
     }
 
     public class LectEX : BaseModel

@@ -23,7 +23,7 @@ insert into lect (lectno,cmno,userno,asno,payno,status,iscomplete,completeno,att
 (402,400,402,400,402,1,0,null,60,40,1,3,3,3,44,4401,'1','협회');
 insert into lectinning (lectno,cmino,istatus,attdt) values (400,401,1,'2026-03-16 09:00'),(401,401,1,'2026-03-17 09:05'),(402,401,1,'2026-03-16 09:10'),
 (400,402,1,@d + interval 9 hour),(401,402,2,@d + interval 10 hour),(402,402,0,null);
-insert into files (fno,fgno,orgname) values (400,400,'양식.hwp');
+insert into files (fno,fgno,orgname) values (400,400,'양식.hwp'),(401,401,'교육장약도.pdf');
 insert into lectinningpage (lectno,cmino,isscd,title,fgno) values (400,401,0,'교육장 안내',401),(400,401,1,'실습 일정표',null);
 insert into cmex values (400,400,0,'품질 진행평가',null,null),(401,400,1,'품질 최종평가',null,null);
 insert into lectex values (400,400,2,90,'2026-03-10 10:00','2026-03-10 10:40','10.0.4.1',0),(401,400,2,70,'2026-03-10 11:00','2026-03-10 11:30','10.0.4.2',0),

@@ -21,4 +21,5 @@ insert into payitem (piino, payno, itemno, amt) values
 insert into payrfd (rfdno, payno, piino, rstatus, refundamt, cdt) values (500, 503, 503, 1, 300000, makedate(@y, 95));
 insert into pagelog (plno, userno, purl) values (500, 500, '/cc/homer?longval=508');
 insert into authlog (alno, userno, authdata, uno) values (500, 504, '권한부여', 1);
+insert into authlog (alno, userno, authdata, uno) select 500 + seq, 504, '권한변경', 1 from seq_1_to_20;
 insert into actlog (alno, logtype, logdata, userno, uno) values (500, 20, '회사정보조회', 500, 504);
