@@ -3,7 +3,7 @@ create or replace user 'garvedor'@'127.0.0.1' identified by 'garvedor'; grant al
 create or replace user 'garvedor'@'localhost' identified by 'garvedor'; grant all on garvedor.* to 'garvedor'@'localhost';
 
 -- frame
-create table users (userno int auto_increment primary key, userid varchar(50) not null unique, pwd varchar(64), username varchar(50), usertype int default 1, asno int, status int default 1,
+create table users (userno int auto_increment primary key, userid varchar(50) not null unique, pwd varchar(100), username varchar(50), usertype int default 1, asno int, status int default 1,
  userpno varchar(14), mobile varchar(20), telno varchar(20), email varchar(100), post varchar(10), addr varchar(200), depart varchar(50), uduty varchar(50),
  ccposition int, ccjob int, bldgcat int, slevel int, fgnoprofile int, cdt datetime default now());
 create table userleave (ulno int auto_increment primary key, userno int, leavestatus int default 1, leavereason varchar(500), leavedt datetime default now());
@@ -142,5 +142,5 @@ insert into menu (usertype, mname, murl, morder) select 11, mname, murl, morder 
 insert into menu (usertype, mname, murl, morder) select 81, mname, murl, morder from menu where usertype = 90 and find_in_set(murl, '/user/users,/data/learnassigns,/cc/homes,/cc/memos,/cc/memosends,/user/editinfo,/user/pwchange') order by morder;
 insert into menu (usertype, mname, murl, morder) values (81, '회사정보', '/user/asv', 5);
 
--- the system admin (password admin1234, SHA-256 hex)
-insert into users (userid, pwd, username, usertype, status) values ('admin', 'ac9689e2272427085e35b9d3e3e8bed88cb3434828b43b86fc0596cad4c6e270', '시스템관리자', 99, 1);
+-- the system admin (password admin1234, salt$PBKDF2-SHA256 in base64)
+insert into users (userid, pwd, username, usertype, status) values ('admin', '2c3A4OrlribAS56xLTIfSg==$FsTzw0cZHxhUaCHf7B+NxkiraVQVDArJYUQrFMcu5+Q=', '시스템관리자', 99, 1);

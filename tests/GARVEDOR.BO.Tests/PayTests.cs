@@ -28,6 +28,7 @@ namespace GARVEDOR.BO.Tests
         public void PayviewShowsPaymentLectureAndCourse()
         {
             Site.Has(s.Open("/croom/payview?payno=300"), "김결제", "건설기술인", "건축시공", "서울교육장", "결제시험과정(1반)");
+            Site.Has(s.Open("/croom/payview?payno=307"), "오교재", "공정관리 교재");
             Site.Has(s.Open("/croom/payview?isexamready=1&userno=305&payno=300"), "한시험", "건설공정관리사 1급 시험");
         }
 

@@ -29,6 +29,10 @@ namespace GARVEDOR.BO.Tests
             var h = s.Open("/user/users");
             Site.Has(h, "u4learn");
             Assert.DoesNotContain("u4learn2", h);
+            Site.Has(s.Open("/user/userreg?viewname=user&intval=100"), "한학습");
+            Assert.DoesNotContain("오학습", s.Get("/user/userreg?viewname=user&intval=101"));
+            Assert.DoesNotContain("오학습", s.Get("/user/urprint?intval=101"));
+            Assert.DoesNotContain("누리", s.Get("/user/asfee?intval=101"));
             h = s.Open("/user/asv");
             Site.Has(h, "가온건설");
             Assert.DoesNotContain("누리", h);

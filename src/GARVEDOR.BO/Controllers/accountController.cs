@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Security.Cryptography;
-using System.Text;
 using System.Web.Mvc;
 using GARVEDOR.Base;
 using GARVEDOR.Model;
@@ -10,7 +9,7 @@ using GARVEDOR.Model;
 namespace GARVEDOR.BO.Controllers
 {
     /// <summary>
-    /// 로그인 대체 구현(stand-in): 제품의 로그인은 첫 커밋에 없다. users 의 아이디와 SHA-256 비밀번호를 확인하고 세션에 SUser 를 둔다.
+    /// 로그인 대체 구현(stand-in): 제품의 로그인은 첫 커밋에 없다. users 의 아이디와 비밀번호(사용자별 솔트의 PBKDF2, "솔트$해시")를 확인하고 세션에 SUser 를 둔다.
     /// </summary>
     public class accountController : BaseController
     {
@@ -24,8 +23,7 @@ namespace GARVEDOR.BO.Controllers
         {
             ViewBag.returnurl = returnurl;
             if (!IsPost()) return View();
-            string hash = string.Concat(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(pwd ?? "")).Select(b => b.ToString("x2")));
-            var user = Dao.Get<Users>("sys.login", new Hashtable { { "userid", userid }, { "pwd", hash } }).FirstOrDefault();
+            var user = Dao.Get<Users>("sys.login", new Hashtable { { "userid", userid } }).FirstOrDefault(u => u.pwd != null && u.pwd == Hash(pwd ?? "", u.pwd.Split('$')[0]));
             Dao.Save("sys.loginlog.in", new Hashtable { { "userno", user == null ? (long?)null : user.userno }, { "userid", userid }, { "loginstatus", user == null ? 2 : 1 }, { "uip", GetUserIP() } });
             if (user == null)
             {
@@ -33,7 +31,12 @@ namespace GARVEDOR.BO.Controllers
                 return View();
             }
             Session["SUser"] = new SUser { UserNo = user.userno, UserId = user.userid, UserName = user.username, UserType = user.usertype, ASNo = (int)(user.asno ?? 0) };
-            return Redirect(string.IsNullOrEmpty(returnurl) || !returnurl.StartsWith("/") ? "/" : returnurl);
+            return Redirect(string.IsNullOrEmpty(returnurl) || !Url.IsLocalUrl(returnurl) ? "/" : returnurl);
+        }
+
+        static string Hash(string pwd, string salt)
+        {
+            return salt + "$" + Convert.ToBase64String(new Rfc2898DeriveBytes(pwd, Convert.FromBase64String(salt), 100000, HashAlgorithmName.SHA256).GetBytes(32));
         }
 
         public ActionResult logout()

@@ -6,6 +6,7 @@ namespace GARVEDOR.Model
     {
         public long userno { get; set; }
         public string userid { get; set; }
+        public string pwd { get; set; }
         public string username { get; set; }
         public int usertype { get; set; }
         public string usertypename { get; set; }

@@ -9,7 +9,7 @@ insert into users (userno, userid, username, usertype, asno, depart, ccposition,
 (500, 'h8gaon', '오하늘', 1, 500, '공무팀', 1, '010-5000-0001', 'ga@ex.kr'), (501, 'h8narae', '유바다', 1, 501, '설계팀', 3, '010-5000-0002', 'na@ex.kr'),
 (502, 'h8dasom', '남솔빛', 1, 502, '현장팀', 8, '010-5000-0003', 'da@ex.kr'), (503, 'h8prof1', '최강사', 11, null, null, null, null, null),
 (504, 'h8site', '정사이트', 81, 500, null, null, null, null), (505, 'h8prof2', '한교수', 11, null, null, null, null, null);
-update users set pwd = 'ac9689e2272427085e35b9d3e3e8bed88cb3434828b43b86fc0596cad4c6e270' where userno = 504;
+update users u join users a on a.userid = 'admin' set u.pwd = a.pwd where u.userno = 504;
 insert into cmpr (cmno, userno, ismaster) values (501, 503, 1), (501, 505, 0);
 insert into cmcalc values (501, 100000, 200000, 30000, 20000, 10000, 50000, 5000, 40, '문담당');
 insert into lect (lectno, cmno, userno, asno, payno, status, iscomplete, attrate, isrebate, isdorm) values

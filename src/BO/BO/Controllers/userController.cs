@@ -110,6 +110,7 @@ namespace GARVEDOR.BO.Controllers
                 cond.Clear();
                 cond.Add("userno", vm.intval);
                 cond.Add("includesysadmin", 1);
+                if (!SUserInfo.IsAdmin) { cond.Add("asno", SUserInfo.ASNo); }
                 vm.User = Dao.Get<Users>("users.users", cond).First();
                 vm.Councel = new Councel();
                 vm.Councels = Dao.Get<Councel>("users.councels", new Hashtable() { { "userno", vm.intval } });
@@ -162,7 +163,9 @@ namespace GARVEDOR.BO.Controllers
         }
         public ActionResult urprint(VMUser vm)
         {
-            vm.User = Dao.Get<Users>("users.users", new Hashtable() { { "userno", vm.intval } }).First();
+            Hashtable cond = new Hashtable() { { "userno", vm.intval } };
+            if (!SUserInfo.IsAdmin) { cond.Add("asno", SUserInfo.ASNo); }
+            vm.User = Dao.Get<Users>("users.users", cond).First();
             vm.CMPRs = Dao.Get<CMPR>("cm.cmprs", new Hashtable() { { "userno", vm.User.userno }, { "ismaster", 0 }, { "cmisdel", 0 } });
             vm.pagetotalcount = GetCount(vm.CMPRs.FirstOrDefault());
             return View(vm);
@@ -334,6 +337,7 @@ namespace GARVEDOR.BO.Controllers
             vm.IsSiteAdmin = SUserInfo.IsSiteAdmin;
             vm.SCUserNo = SUserInfo.UserNo;
             if (!SUserInfo.IsAdmin && !SUserInfo.IsSiteAdmin) { Response.Redirect("/"); }
+            if (!SUserInfo.IsAdmin) { vm.intval = SUserInfo.ASNo; }
             vm.Assign = Dao.Get<Assign>("users.assigns2", new Hashtable() { { "asno", vm.intval }, { "fyear", DateTime.Now.Year }, { "excel1", ",a.post" }, { "orderby", "a.asname" } }).First();
             vm.AssignFees = Dao.Get<AssignFee>("users.assignfees", new Hashtable() { { "asno", vm.Assign.asno } });
             vm.SCUserName = SUserInfo.UserName;
