@@ -31,7 +31,7 @@ namespace GARVEDOR.BO.Controllers
                 return View();
             }
             Session["SUser"] = new SUser { UserNo = user.userno, UserId = user.userid, UserName = user.username, UserType = user.usertype, ASNo = (int)(user.asno ?? 0) };
-            return Redirect(string.IsNullOrEmpty(returnurl) || !Url.IsLocalUrl(returnurl) ? "/" : returnurl);
+            return Redirect(Url.IsLocalUrl(returnurl) ? returnurl : "/");
         }
 
         static string Hash(string pwd, string salt)
