@@ -14,7 +14,7 @@ namespace GARVEDOR.BO.Controllers
 {
     public class ccController : BOBaseController
     {
-        int jkBoardNo = 13;
+        int employeeBoardNo = 13;
           #region BM 게시판관리
         /// <summary>
        /// BM 목록. 게시판 관리
@@ -59,7 +59,7 @@ namespace GARVEDOR.BO.Controllers
        
         #endregion
 
-       #region Exel Upload Log
+       #region Excel Download Log
        public ActionResult exelboard(VMCM vm)
        {
            if (!IsPost())
@@ -103,8 +103,8 @@ namespace GARVEDOR.BO.Controllers
                 { "isdefaults", string.IsNullOrEmpty(vm.stringval) ? "0,2" : "3"} 
            });
            vm.BMOs = new List<BoardMasterOpening>();
-           oHT.Add("bmno", jkBoardNo.ToString());
-           vm.BMOs = Dao.Get<BoardMasterOpening>("board.bmos", 13);
+           oHT.Add("bmno", employeeBoardNo.ToString());
+           vm.BMOs = Dao.Get<BoardMasterOpening>("board.bmos", employeeBoardNo);
            vm.Boards = Dao.Get<Board>("board.bs", oHT);
            vm.pagetotalcount = GetCount(vm.Boards.FirstOrDefault());
            if (vm.Boards.Count() > 0)
@@ -215,7 +215,7 @@ namespace GARVEDOR.BO.Controllers
                     { "isdefaults", "0,2,3"} 
                });
            }
-           vm.BMOs = Dao.Get<BoardMasterOpening>("board.bmos", jkBoardNo);
+           vm.BMOs = Dao.Get<BoardMasterOpening>("board.bmos", employeeBoardNo);
            if (vm.Board.pbno != null)//답글일경우
            {
                vm.BoardP = Dao.Get<Board>("board.get", vm.Board.pbno.Value).First();
@@ -225,7 +225,7 @@ namespace GARVEDOR.BO.Controllers
                }
            }
            vm.SCUserName = SUserInfo.UserName;
-           ViewBag.bmno =jkBoardNo;
+           ViewBag.bmno =employeeBoardNo;
            return View(vm);
        }
 

@@ -293,7 +293,7 @@ namespace GARVEDOR.BO.Controllers
 				vm.Assign = Dao.Get<Assign>("users.assigns2", new Hashtable { { "asno", vm.intval }, { "excel1", ",a.post" }, { "orderby", "a.asname" } })
 					.First();
 
-				SaveActLog(50, 31, vm.Assign.asname, (long)vm.Assign.asno);
+				SaveActLog(50, 31, vm.Assign.asname, vm.Assign.asno);
 
 				string fgnoin = "";
 				if (vm.Assign.fgnobno > 0)

@@ -45,9 +45,8 @@ namespace GARVEDOR.BO.Controllers
                 }
                 var headers = new string[] { "No", "교육장", "아이디", "교육생이름", "교육생 전화번호", "이메일", "교육유형", "과정명", "기술인분류", "교육목적", "등급", "직무분야", "전문분야", "교육시작일", "교육종료일", "출석일", "집합교육출석여부", "수료여부" };
                 var columns = new string[] { "rnorvt", "studyplacename", "userid", "username", "mobile", "email", "cshapename2", "cname", "zstring0", "zstring1", "zstring2", "zstring4", "zstring5", "sdatestr", "edatestr", "zstring3", "istatusname", "iscompletename" };
-                var data = vm.Lects;
                 var filename = string.Format("attscds_{0}{1}{2}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                return ExportExcel(headers, columns, data, filename);
+                return ExportExcel(headers, columns, vm.Lects, filename);
             }
             else
             {

@@ -26,8 +26,6 @@ namespace GARVEDOR.BO.Controllers
             {
                 vm.tabidx = 4;
             }
-            var com = vm.pagerowcount == 0 ? 100 : vm.pagerowcount;
-
             Hashtable param = this.SetHash(vm, true);
 
             param.Add("edate1", vm.stringval);
@@ -60,10 +58,10 @@ namespace GARVEDOR.BO.Controllers
                 param["mobile"] = vm.stringval11;
             }
 
-            var addCols = string.IsNullOrEmpty(vm.stringval) && string.IsNullOrEmpty(vm.stringval2) && string.IsNullOrEmpty(vm.stringval3) && string.IsNullOrEmpty(vm.stringval4) && string.IsNullOrEmpty(vm.stringval5) 
+            var nosearch = string.IsNullOrEmpty(vm.stringval) && string.IsNullOrEmpty(vm.stringval2) && string.IsNullOrEmpty(vm.stringval3) && string.IsNullOrEmpty(vm.stringval4) && string.IsNullOrEmpty(vm.stringval5) 
                 && string.IsNullOrEmpty(vm.stringval6) && string.IsNullOrEmpty(vm.stringval7) && string.IsNullOrEmpty(vm.stringval8) && string.IsNullOrEmpty(vm.stringval9) && string.IsNullOrEmpty(vm.stringval10) && string.IsNullOrEmpty(vm.stringval11);
 
-            if (addCols)
+            if (nosearch)
             {
                 param.Add("ustatus", 0);
             }
@@ -193,34 +191,34 @@ namespace GARVEDOR.BO.Controllers
             Hashtable param = this.SetHash(vm);
             param.Add("cdts", vm.stringval);
             param.Add("cdte", string.IsNullOrEmpty(vm.stringval2) ? null : vm.stringval2 + " 23:59:59");
-            string tempstring = null;
+            string pstatusall = null;
             if (vm.stringval3 != null)
             {
                 var pstatuses = new string(vm.stringval3.Where(ch => char.IsDigit(ch) || ch == ',').ToArray());
-                tempstring = " and ((p.pstatus in (" + pstatuses + ") and (pr.rstatus is null or p.rstatus = 0))";
+                pstatusall = " and ((p.pstatus in (" + pstatuses + ") and (pr.rstatus is null or p.rstatus = 0))";
             }
             if (vm.stringval4 != null)
             {
-                tempstring = tempstring == null ? "and ((pr.rfdno is not null and pr.rstatus = 0)"
-                                : tempstring + " or (pr.rfdno is not null and pr.rstatus = 0)";
+                pstatusall = pstatusall == null ? "and ((pr.rfdno is not null and pr.rstatus = 0)"
+                                : pstatusall + " or (pr.rfdno is not null and pr.rstatus = 0)";
             }
             if ((vm.stringval5 ?? "").Contains("1"))
             {
                 //부분환불을 하였지만, 결제금액이 환불금액보다 높은 결제건 추가 15.06.25
-                tempstring = tempstring == null ? "and ((pi.rstatus=1 and p.payamt>p.refundamt)"
-                                : tempstring + " or (pi.rstatus=1 and p.payamt>p.refundamt)";
+                pstatusall = pstatusall == null ? "and ((pi.rstatus=1 and p.payamt>p.refundamt)"
+                                : pstatusall + " or (pi.rstatus=1 and p.payamt>p.refundamt)";
             }
             if ((vm.stringval5 ?? "").Contains("2"))
             {
                 //결제금액과 환불금액이 같은 건 추가 15.06.25
-                tempstring = tempstring == null ? "and ((p.rstatus > 0 and p.payamt=p.refundamt)"
-                                : tempstring + " or (p.rstatus > 0 and p.payamt=p.refundamt)";
+                pstatusall = pstatusall == null ? "and ((p.rstatus > 0 and p.payamt=p.refundamt)"
+                                : pstatusall + " or (p.rstatus > 0 and p.payamt=p.refundamt)";
             }
-            tempstring = tempstring == null ? tempstring : tempstring + ")";
+            pstatusall = pstatusall == null ? pstatusall : pstatusall + ")";
 
 
             param.Add("isunpay", vm.stringval18);
-            param.Add("pstatusall", tempstring);
+            param.Add("pstatusall", pstatusall);
             param.Add("ptypein", vm.stringval7);
             param.Add("isjoin", vm.stringval8);
             param.Add("brno", string.IsNullOrEmpty(vm.stringval10) ? null : vm.stringval10.Replace("-", ""));

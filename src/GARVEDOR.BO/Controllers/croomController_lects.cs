@@ -222,7 +222,7 @@ namespace GARVEDOR.BO.Controllers
                 vm.LectRSs = Dao.Get<LectRS>("lect.lectrss",vm.CMRS.rsno);
 
                 // 질문 갯수
-                var RSCQsCount = vm.RSCQs.Select(s => s.rscqno).Distinct().Count();
+                var rscqcount = vm.RSCQs.Select(s => s.rscqno).Distinct().Count();
                 using (System.IO.StringWriter sw = new System.IO.StringWriter())
                 {
                     using (HtmlTextWriter hw = new HtmlTextWriter(sw))
@@ -230,7 +230,7 @@ namespace GARVEDOR.BO.Controllers
                         HtmlTable table = new HtmlTable();
                         HtmlTableRow row = new HtmlTableRow();
                         HtmlTableCell cell = new HtmlTableCell();
-                        cell.ColSpan = RSCQsCount + 6;
+                        cell.ColSpan = rscqcount + 6;
                         cell.InnerText = "● 과정정보 : " + string.Format("{0} | {1} | {2} | {3}반", vm.CMRS.tmname, vm.CMRS.cshapename, vm.CMRS.cname, vm.CMRS.classno);
                         row.Cells.Add(cell);
                         table.Rows.Add(row);
@@ -238,7 +238,7 @@ namespace GARVEDOR.BO.Controllers
 
                         row = new HtmlTableRow();
                         cell = new HtmlTableCell();
-                        cell.ColSpan = RSCQsCount + 6;
+                        cell.ColSpan = rscqcount + 6;
                         if (vm.CMRS.rstype == 1 && !string.IsNullOrEmpty(vm.CMRS.teachername))
                         {
                             cell.InnerText = "● 설문종류/설문지 : " + string.Format("{0} ({1}) / {2}", vm.CMRS.rstypename, vm.CMRS.teachername, vm.CMRS.rscname);
@@ -252,7 +252,7 @@ namespace GARVEDOR.BO.Controllers
 
                         row = new HtmlTableRow();
                         cell = new HtmlTableCell();
-                        cell.ColSpan = RSCQsCount + 6;
+                        cell.ColSpan = rscqcount + 6;
                         cell.InnerText = "● 설문참여/대상 : " + string.Format("{0} / {1} ({2}%)", vm.CMRS.countok, vm.CMRS.countlect, ((vm.CMRS.countok / (vm.CMRS.countlect * 1.0) * 100).ToString("#,0.#")));
                         row.Cells.Add(cell);
                         table.Rows.Add(row);
@@ -293,7 +293,7 @@ namespace GARVEDOR.BO.Controllers
                         cell.BgColor = "gray";
                         cell.Align = "center";
                         row.Cells.Add(cell);
-                        for (int i = 0; i < RSCQsCount; i++)
+                        for (int i = 0; i < rscqcount; i++)
                         {
                             cell = new HtmlTableCell();
                             cell.InnerText = (i + 1).ToString();
@@ -307,37 +307,37 @@ namespace GARVEDOR.BO.Controllers
 
                         foreach (var lectno in vm.LectRSs.Select(s => s.lectno).Distinct())
                         {
-                            var Lect = vm.LectRSs.Where(w => w.lectno == lectno).First();
+                            var lectrs = vm.LectRSs.Where(w => w.lectno == lectno).First();
                             row = new HtmlTableRow();
                             cell = new HtmlTableCell();
-                            cell.InnerText = Lect.asname;
+                            cell.InnerText = lectrs.asname;
                             row.Cells.Add(cell);
 
                             cell = new HtmlTableCell();
-                            cell.InnerText = Lect.username;
+                            cell.InnerText = lectrs.username;
                             row.Cells.Add(cell);
 
                             cell = new HtmlTableCell();
-                            cell.InnerText = Lect.userid;
+                            cell.InnerText = lectrs.userid;
                             row.Cells.Add(cell);
 
                             cell = new HtmlTableCell();
-                            cell.InnerText = Lect.ccpositionname;
+                            cell.InnerText = lectrs.ccpositionname;
                             row.Cells.Add(cell);
 
                             cell = new HtmlTableCell();
-                            cell.InnerText = Lect.isrebatename;
+                            cell.InnerText = lectrs.isrebatename;
                             row.Cells.Add(cell);
 
                             cell = new HtmlTableCell();
-                            cell.InnerText = Lect.cdtymdhm;
+                            cell.InnerText = lectrs.cdtymdhm;
                             row.Cells.Add(cell);
 
                             foreach (var rscqno in vm.RSCQs.Select(s => s.rscqno).Distinct())
                             {
-                                var RSCQ = vm.RSCQs.Where(w => w.rscqno == rscqno).First();
+                                var rscq = vm.RSCQs.Where(w => w.rscqno == rscqno).First();
                                 cell = new HtmlTableCell();
-                                if( RSCQ.atype == 2 && vm.LectRSs.Where(w => w.lectno == lectno && w.rscqno == rscqno).Count() > 0 ) {
+                                if( rscq.atype == 2 && vm.LectRSs.Where(w => w.lectno == lectno && w.rscqno == rscqno).Count() > 0 ) {
                                     cell.InnerText = vm.LectRSs.Where(w => w.lectno == lectno && w.rscqno == rscqno).First().atext ?? "";
                                 } else {
                                     if (vm.RSCQs.Where(w => w.rscqno == rscqno).Count() > 0 && vm.LectRSs.Where(w => w.lectno == lectno && w.rscqno == rscqno).Count() > 0)

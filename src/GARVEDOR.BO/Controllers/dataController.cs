@@ -10,7 +10,6 @@ namespace GARVEDOR.BO.Controllers
 {
     public class dataController : BOBaseController
     {
-        // GET
         public ActionResult accesses(VMMM vm)
         {
             switch (vm.tabidx)

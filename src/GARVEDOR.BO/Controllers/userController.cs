@@ -32,7 +32,6 @@ namespace GARVEDOR.BO.Controllers
         public ActionResult LeaveHistory(VMUsersLeave vm)
         {
             Hashtable cond = SetHash(vm);
-            SetHash(vm);
             cond.Add("LeaveStatus", vm.LeaveStatus);
             vm.UserLeaves = Dao.Get<UserLeave>("users.leavelist", cond);
             if (vm.UserLeaves == null) { vm.UserLeaves = new List<UserLeave>(); }
@@ -275,12 +274,12 @@ namespace GARVEDOR.BO.Controllers
                 ac.uno = SUserInfo.UserNo;
                 ac.uip = GetUserIP();
                 LogSet(ac);
-                string ff = "";
-                if (vm.Assign.fgnobno > 0) { ff += vm.Assign.fgnobno.ToString(); }
-                if (vm.Assign.fgnobank > 0) { ff += "," + vm.Assign.fgnobank.ToString(); }
-                if (ff != "")
+                string fgnoin = "";
+                if (vm.Assign.fgnobno > 0) { fgnoin += vm.Assign.fgnobno.ToString(); }
+                if (vm.Assign.fgnobank > 0) { fgnoin += "," + vm.Assign.fgnobank.ToString(); }
+                if (fgnoin != "")
                 {
-                    vm.FileList = GetFiles(ff.StartsWith(",") ? ff.Substring(1) : ff);
+                    vm.FileList = GetFiles(fgnoin.StartsWith(",") ? fgnoin.Substring(1) : fgnoin);
                 }
             }
             else
@@ -309,12 +308,12 @@ namespace GARVEDOR.BO.Controllers
             ac.uno = SUserInfo.UserNo;
             ac.uip = GetUserIP();
             LogSet(ac);
-            string ff = "";
-            if (vm.Assign.fgnobno > 0) { ff += vm.Assign.fgnobno.ToString(); }
-            if (vm.Assign.fgnobank > 0) { ff += "," + vm.Assign.fgnobank.ToString(); }
-            if (ff != "")
+            string fgnoin = "";
+            if (vm.Assign.fgnobno > 0) { fgnoin += vm.Assign.fgnobno.ToString(); }
+            if (vm.Assign.fgnobank > 0) { fgnoin += "," + vm.Assign.fgnobank.ToString(); }
+            if (fgnoin != "")
             {
-                vm.FileList = GetFiles(ff.StartsWith(",") ? ff.Substring(1) : ff);
+                vm.FileList = GetFiles(fgnoin.StartsWith(",") ? fgnoin.Substring(1) : fgnoin);
             }
             vm.AssignMans = Dao.Get<AssignMan>("users.assignmans", new Hashtable() { { "asno", vm.intval } });
             
